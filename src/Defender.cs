@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Planet subclass with no members of its own; all behaviour comes from Planet.
+/// </summary>
+public class Defender : Planet {
+
+}

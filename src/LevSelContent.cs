@@ -1,0 +1,148 @@
+using UnityEngine;
+
+/// <summary>
+/// Grid of numbered level buttons centred on screen; disabled levels get a padlock but their
+/// buttons still reach the controller.
+/// </summary>
+public class LevSelContent : MonoBehaviour
+{
+	public bool[] levels;
+
+	public GUIStyle levSelButtonStyle;
+
+	public GUIStyle levelsTextStyle;
+
+	public float levelsYpos;
+
+	public float buttonSize;
+
+	public float buttonMarginSize;
+
+	public int levelsInRow;
+
+	public float yStartPos;
+
+	public float fontFactor = 0.003f;
+
+	public Texture backTexture;
+
+	public float lockSize;
+
+	public Texture lockTexture;
+
+	public int curLevGrp;
+
+	public float orgYpos;
+
+	private SinMoveAnimator anim = new SinMoveAnimator();
+
+	private bool waiting;
+
+	private float waitingTime;
+
+	public LevSelectController ctrl;
+
+	private void Start()
+	{
+		this.buttonSize = (float)Screen.height * this.buttonSize;
+		this.buttonMarginSize = (float)Screen.height * this.buttonMarginSize;
+		this.yStartPos = (float)Screen.height * this.yStartPos;
+		this.lockSize = (float)Screen.height * this.lockSize;
+		// fontFactor becomes pixels per font unit, so the style sizes below are multiplied by it
+		// only once.
+		this.fontFactor = (float)Screen.height * this.fontFactor;
+		this.levSelButtonStyle.fontSize = (int)((float)this.levSelButtonStyle.fontSize * this.fontFactor);
+		this.levSelButtonStyle.padding.top = (int)((float)this.levSelButtonStyle.padding.top * this.fontFactor);
+		this.levSelButtonStyle.padding.bottom = (int)((float)this.levSelButtonStyle.padding.bottom * this.fontFactor);
+		this.levelsYpos *= (float)Screen.height;
+		this.levelsTextStyle.fontSize = (int)((float)this.levelsTextStyle.fontSize * this.fontFactor);
+		this.orgYpos = this.yStartPos;
+	}
+
+	public Vector2 unNormalize(Vector2 v)
+	{
+		return new Vector2(v.x * (float)Screen.width, v.y * (float)Screen.height);
+	}
+
+	public void animate(float duration)
+	{
+		this.waiting = false;
+		if (this.anim.currentAnimPos > 0f)
+		{
+			this.anim.currentAnimPos = 0f;
+			this.anim.startAnimation(duration, 0.5f, null);
+		}
+		else
+		{
+			this.anim.startAnimation(duration, null);
+		}
+	}
+
+	public void hide(float duration)
+	{
+		this.anim.currentAnimPos = 1f;
+		this.anim.startAnimation(duration, 0f, 0.49f, null);
+		this.waitingTime = Time.time + duration;
+		this.waiting = true;
+	}
+
+	private void OnGUI()
+	{
+		// Slides down by up to a full screen height as the animator advances.
+		this.yStartPos = this.orgYpos + (float)Screen.height * this.anim.getValue();
+		int num = this.levelsInRow / 2;
+		float width;
+		if (this.levelsInRow % 2 == 0)
+		{
+			// Centres the row: for 4 per row, two button-plus-margin widths sit left of the
+			// midpoint; odd counts shift by another half button.
+			width = (float)(Screen.width / 2) - (float)num * (this.buttonSize + this.buttonMarginSize);
+		}
+		else
+		{
+			width = (float)(Screen.width / 2) - (float)num * (this.buttonSize + this.buttonMarginSize) - this.buttonMarginSize / 2f - this.buttonSize / 2f;
+		}
+		GUI.Label(new Rect(0f, this.yStartPos - this.levelsYpos, (float)Screen.width, this.buttonSize), "levels (" + (this.curLevGrp + 1) + "):", this.levelsTextStyle);
+		// Extra rows below the first; a full last row is not counted twice, e.g. 12 levels at 4
+		// per row gives 2.
+		int num2 = this.levels.Length / this.levelsInRow;
+		if (num2 > 0 && this.levels.Length % this.levelsInRow == 0)
+		{
+			num2--;
+		}
+		float height = this.buttonSize + (float)num2 * (this.buttonSize + this.buttonMarginSize) + this.buttonMarginSize;
+		GUI.DrawTexture(new Rect(0f, this.yStartPos, (float)Screen.width, height), this.backTexture);
+		for (int i = 0; i < this.levels.Length; i++)
+		{
+			int num3 = i / this.levelsInRow;
+			int num4 = i % this.levelsInRow;
+			float num5 = this.yStartPos + this.buttonMarginSize / 2f + (float)num3 * (this.buttonSize + this.buttonMarginSize);
+			float num6 = width + this.buttonMarginSize / 2f + (float)num4 * (this.buttonSize + this.buttonMarginSize);
+			if (GUI.Button(new Rect(num6, num5, this.buttonSize, this.buttonSize), (i + 1).ToString(), this.levSelButtonStyle))
+			{
+				this.onLevelSelect(i);
+			}
+			if (!this.levels[i])
+			{
+				num6 += this.buttonSize / 2f - this.lockSize / 2f;
+				num5 += this.buttonSize / 2f - this.lockSize / 2f;
+				GUI.DrawTexture(new Rect(num6, num5, this.lockSize, this.lockSize), this.lockTexture);
+			}
+		}
+	}
+
+	public void onLevelSelect(int nb)
+	{
+		this.ctrl.onLevelSelect(nb);
+	}
+
+	private void Update()
+	{
+		this.anim.update();
+		if (this.waiting && Time.time > this.waitingTime)
+		{
+			this.waiting = false;
+			base.gameObject.SetActive(false);
+		}
+	}
+}
