@@ -26,7 +26,7 @@ public class BigCannon : Planet {
 	public void Update () {
 		base.Update ();
 
-		if (fraction == Fraction.NOBODY) {
+		if (fraction == Fraction.NEUTRAL) {
 			return;
 		}
 
@@ -62,7 +62,7 @@ public class BigCannon : Planet {
 				}
 
 				// An enemy leech holding more than 12 units wins at once and stops the search.
-				if (potentialTarget is Leech && potentialTarget.getFraction() != fraction && potentialTarget.getFraction() != Fraction.NOBODY && targetUnits > 12) {
+				if (potentialTarget is Leech && potentialTarget.getFraction() != fraction && potentialTarget.getFraction() != Fraction.NEUTRAL && targetUnits > 12) {
 					target = potentialTarget;
 					break;
 				}

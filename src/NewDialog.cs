@@ -7,6 +7,10 @@ public class NewDialog : MonoBehaviour, SinMoveAnimator.AnimatorListener {
 		void onBackPressed(int id);
 	}
 
+	public class DialogType {
+		public const int INFO = 3;
+	}
+
 	public GUIStyle dialogStyle;
 	public Vector2 pos;
 	public Vector2 dims;
@@ -64,7 +68,7 @@ public class NewDialog : MonoBehaviour, SinMoveAnimator.AnimatorListener {
 	public void showDialog(string header, string text, bool leftBtn, string leftButtonText, string rightButtonText, DialogListener listener) {
 		showDialog(0, header, text, leftBtn, leftButtonText, rightButtonText, listener);
 	}
-	public void showDialog(int id, string header, string text, bool leftBtn, string leftButtonText, string rightButtonText, DialogListener listener) {
+	public void showDialog(int id, string header, string text, bool leftBtn, string leftButtonText, string rightButtonText, DialogListener listener = null) {
 		this.id = id;
 		this.header = header;
 		// Turns literal backslash-n sequences from text data into real line breaks.

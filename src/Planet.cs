@@ -81,7 +81,7 @@ public class Planet : TextedObjectScriptBase, Cannonable, PowerOpable, orderArro
 		if (timeFromPrevIncrease < createUnitTime) {
 			return;
 		}
-		if (fraction == Fraction.NONE) {
+		if (fraction == Fraction.NEUTRAL) {
 			return;
 		}
 		// The timer resets even when the cap or doNotIncrease blocks growth, so growth resumes one

@@ -73,12 +73,12 @@ public class StartScreenButtons : MonoBehaviour, License.LicenseListener, NewDia
 		float movement = -1f * Screen.width * anim.getValue() * 1.2f;
 		
 		if ( GUI.Button( new Rect( movement, position, Screen.width, height ), "start game" , buttonsStyle ) ) {
-			loading.startLoading( 1 );
+			loading.startLoading( 1, false );
 		}
 		if ( GUI.Button( new Rect( movement, position + height + margis, Screen.width, height ), "credits demo" , buttonsStyle ) ) {
 			showingCredits = true;
 			hide( 1 );
-			loading.startLoading( 50 );
+			loading.startLoading( 50, false );
 		}
 		
 		int num = 2;

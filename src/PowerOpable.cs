@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// An object that a power-up can be chosen for (FightGui.powerOpableChoosed).
+/// </summary>
+public interface PowerOpable {
+}
