@@ -64,6 +64,9 @@ public class LevSelectFooter:MonoBehaviour {
 			
 		}
 		GUI.DrawTexture(new Rect(buttonWidth, ydiff, backWidth + buttonWidth, height), backgroundTexture);
+		if (GUI.Button(new Rect(Screen.width - buttonWidth, ydiff, buttonWidth, height), "shop", buttonStyle)) {
+			onShopPressed();
+		}
 		
 		GUI.DrawTexture(new Rect(buttonWidth, ydiff, 2, height), footerDivTexture);
 	}

@@ -40,6 +40,7 @@ public class Tutorial : MonoBehaviour, SinMoveAnimator.AnimatorListener {
 	public void show( Texture picture, SinMoveAnimator.AnimatorListener listener ) {
 		this.listener = listener;
 		this.toDraw = picture;
+		hiding = false;
 		gameObject.SetActive( true );
 		animate( 1.2f );
 		showing = true;

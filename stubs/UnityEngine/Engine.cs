@@ -65,7 +65,7 @@ namespace UnityEngine {
 			AudioListener.volume = 1;
 		}
 
-		public static void setPointer(Vector2 position) {
+		public static void setPointer(Vector3 position) {
 			pointer = position;
 		}
 
@@ -138,7 +138,7 @@ namespace UnityEngine {
 			foreach (Component c in live().Where(c => c is Animation && c.gameObject.activeInHierarchy)) {
 				((Animation)c).advance(Time.deltaTime);
 			}
-			GUI.frame.Clear();
+			GUI.beginFrame();
 			broadcast("OnGUI");
 			drawn = GUI.frame.ToList();
 			while (toDestroy.Count > 0) {

@@ -89,9 +89,23 @@ namespace UnityEngine {
 			return new Vector2(screenPoint.x, Screen.height - screenPoint.y);
 		}
 
+		/// <summary>The button that took the press: the first drawn under the pointer on the frame it went down.</summary>
+		static string hot;
+
 		static bool button(Rect rect, string text, Texture texture, GUIStyle style) {
 			record("button", rect, text, texture, style);
-			return Engine.buttonUp && rect.Contains(guiPoint(Engine.pointer)) && rect.Contains(guiPoint(Engine.pressPoint));
+			string key = text + "|" + (texture == null ? null : texture.name);
+			if (Engine.buttonDown && hot == null && rect.Contains(guiPoint(Engine.pressPoint))) {
+				hot = key;
+			}
+			return Engine.buttonUp && hot == key && rect.Contains(guiPoint(Engine.pointer));
+		}
+
+		internal static void beginFrame() {
+			frame.Clear();
+			if (Engine.buttonDown) {
+				hot = null;
+			}
 		}
 
 		public static void Label(Rect position, string text) {
