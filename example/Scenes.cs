@@ -47,7 +47,7 @@ public static class Scenes {
 
 	/// <summary>The camera, the loading screen with the licence, and the dialog: every scene has them.</summary>
 	static Camera common() {
-		GameObject cameraObject = place("Main Camera", new Vector3(0, 0, -20));
+		GameObject cameraObject = place("Main Camera", new Vector3(0, 0, -16));
 		cameraObject.tag = "MainCamera";
 		Camera camera = cameraObject.AddComponent<Camera>();
 
@@ -322,30 +322,31 @@ public static class Scenes {
 		orders.arrowSample = arrow;
 		orders.aimSample = prefab(new GameObject("aim"));
 
-		planet<Planet>("OwnPlanet", -14, 0, Fraction.OWN, 20, ring);
-		planet<Landing>("OwnLanding", -14, 7, Fraction.OWN, 20, ring);
-		planet<Kamikazze>("OwnKamikaze", -14, -7, Fraction.OWN, 20, ring);
-		planet<Dis>("OwnDis", -8, 8, Fraction.OWN, 20, ring).gameObject.AddComponent<Animation>().AddClip(clip(60), "move");
-		planet<BigCannon>("OwnCannon", -8, -8, Fraction.OWN, 20, ring);
-		planet<Planet>("EnemyPlanet", 14, 0, Fraction.GREEN, 20, ring);
-		planet<BigCannon>("EnemyCannon", 9, -8, Fraction.GREEN, 20, ring);
-		Leech leech = planet<Leech>("EnemyLeech", 14, 7, Fraction.GREEN, 20, ring);
+		planet<Planet>("OwnPlanet", -10, 0, Fraction.OWN, 20, ring);
+		planet<Landing>("OwnLanding", -10, 5, Fraction.OWN, 20, ring);
+		planet<Kamikazze>("OwnKamikaze", -10, -5, Fraction.OWN, 20, ring);
+		planet<Dis>("OwnDis", -5, 6, Fraction.OWN, 20, ring).gameObject.AddComponent<Animation>().AddClip(clip(60), "move");
+		planet<BigCannon>("OwnCannon", -5, -6, Fraction.OWN, 20, ring);
+		planet<Planet>("EnemyPlanet", 10, 0, Fraction.GREEN, 20, ring);
+		planet<BigCannon>("EnemyCannon", 5, -6, Fraction.GREEN, 5, ring);
+		Leech leech = planet<Leech>("EnemyLeech", 10, 5, Fraction.GREEN, 20, ring);
 		leech.bridgeCost = 10;
+		leech.leechPower = 1;
 		leech.leechLineSample = leechLine;
-		PowerSource power = planet<PowerSource>("EnemyPower", 14, -7, Fraction.GREEN, 20, ring);
+		PowerSource power = planet<PowerSource>("EnemyPower", 10, -5, Fraction.GREEN, 20, ring);
 		power.isLeach = false;
 		GameObject energy = prefab(new GameObject("energy shot"));
 		energy.AddComponent<Bullet>().speed = new Vector3(0, 0, 20);
 		power.energyShoot = energy;
-		planet<Defender>("EnemyDefender", 9, 8, Fraction.GREEN, 20, ring);
-		Defender2 defender2 = planet<Defender2>("EnemyDefender2", 6, 0, Fraction.GREEN, 20, ring);
+		planet<Defender>("EnemyDefender", 5, 6, Fraction.GREEN, 20, ring);
+		Defender2 defender2 = planet<Defender2>("EnemyDefender2", -6, -1, Fraction.GREEN, 20, ring);
 		defender2.shootPower = -3;
 		defender2.shootTime = 1;
 		defender2.unitsNumberToReload = 10;
 		defender2.bulletsToReload = 5;
 		defender2.bullets = 10;
 		planet<Planet>("Neutral1", -3, 4, Fraction.NEUTRAL, 10, ring);
-		planet<Planet>("Neutral2", 0, -4, Fraction.NEUTRAL, 15, ring);
+		planet<Planet>("Neutral2", 0, -3, Fraction.NEUTRAL, 15, ring);
 	}
 
 	/// <summary>The floating units label and the owner's ring, as the planet and ship prefabs carry them.</summary>

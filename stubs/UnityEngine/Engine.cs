@@ -60,6 +60,7 @@ namespace UnityEngine {
 			fixedTimeLeft = 0;
 			drawn = new List<GUI.Drawn>();
 			Time.reset();
+			Object.lastInstanceId = 0;
 			Random.InitState(12345);
 			AudioListener.pause = false;
 			AudioListener.volume = 1;

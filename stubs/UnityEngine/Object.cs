@@ -7,8 +7,23 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
+		internal static int lastInstanceId;
+		readonly int instanceId = ++lastInstanceId;
 		string objectName = "";
 		internal bool destroyedFlag;
+
+		public int GetInstanceID() {
+			return instanceId;
+		}
+
+		/// <summary>The instance id, as Unity's: hash tables of objects then list them the same way on every run.</summary>
+		public override int GetHashCode() {
+			return instanceId;
+		}
+
+		public override bool Equals(object other) {
+			return ReferenceEquals(this, other);
+		}
 
 		public virtual string name {
 			get { return objectName; }
