@@ -328,7 +328,7 @@ public static class Scenes {
 		planet<Dis>("OwnDis", -5, 6, Fraction.OWN, 20, ring).gameObject.AddComponent<Animation>().AddClip(clip(60), "move");
 		planet<BigCannon>("OwnCannon", -5, -6, Fraction.OWN, 20, ring);
 		planet<Planet>("EnemyPlanet", 10, 0, Fraction.GREEN, 20, ring);
-		planet<BigCannon>("EnemyCannon", 5, -6, Fraction.GREEN, 5, ring);
+		planet<BigCannon>("EnemyCannon", 5, -6, Fraction.GREEN, 2, ring);
 		Leech leech = planet<Leech>("EnemyLeech", 10, 5, Fraction.GREEN, 20, ring);
 		leech.bridgeCost = 10;
 		leech.leechPower = 1;
@@ -351,7 +351,7 @@ public static class Scenes {
 
 	/// <summary>The floating units label and the owner's ring, as the planet and ship prefabs carry them.</summary>
 	static GameObject texted(GameObject go, GameObject ring) {
-		go.AddComponent<SphereCollider>();
+		go.AddComponent<SphereCollider>().radius = 3;
 		PrefabText text = go.AddComponent<PrefabText>();
 		text.textObject = go;
 		text.position = new Vector3(0, -1.5f, 0);
@@ -366,6 +366,7 @@ public static class Scenes {
 
 	static T planet<T>(string name, float x, float y, Fraction owner, int units, GameObject ring) where T : Planet {
 		GameObject go = texted(place(name, new Vector3(x, y, 0)), ring);
+		go.GetComponent<SphereCollider>().radius = 0.5f;
 		go.transform.localScale = new Vector3(2, 2, 2);
 		T planet = go.AddComponent<T>();
 		planet.fraction = owner;
