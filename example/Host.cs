@@ -69,9 +69,10 @@ public static class Host {
 		return text == null ? null : text.Replace("\n", " ");
 	}
 
-	/// <summary>Presses and releases on the last drawn element whose text or texture name is the label.</summary>
+	/// <summary>Presses and releases on the last drawn element whose text, or else texture name, is the label.</summary>
 	public static bool click(string label) {
-		GUI.Drawn target = Engine.drawn.LastOrDefault(d => onScreen(d.rect) && (oneLine(d.text) == label || d.texture == label));
+		GUI.Drawn target = Engine.drawn.LastOrDefault(d => onScreen(d.rect) && oneLine(d.text) == label)
+			?? Engine.drawn.LastOrDefault(d => onScreen(d.rect) && d.texture == label);
 		if (target == null) {
 			return false;
 		}

@@ -46,7 +46,7 @@ public static class Scenes {
 	}
 
 	/// <summary>The camera, the loading screen with the licence, and the dialog: every scene has them.</summary>
-	static Camera common() {
+	static NewDialog common() {
 		GameObject cameraObject = place("Main Camera", new Vector3(0, 0, -16));
 		cameraObject.tag = "MainCamera";
 		Camera camera = cameraObject.AddComponent<Camera>();
@@ -77,12 +77,12 @@ public static class Scenes {
 		dialog.textStyle = style(8);
 		dialog.buttonStyle = style(10);
 		dialog.lineTexture = texture("line");
-		return camera;
+		return dialog;
 	}
 
 	static void startMenu() {
-		Camera camera = common();
-		camera.gameObject.AddComponent<CameraFollowCursor>().cameraBounds = new Rect(-5, -5, 10, 10);
+		common();
+		Camera.main.gameObject.AddComponent<CameraFollowCursor>().cameraBounds = new Rect(-5, -5, 10, 10);
 		StartScreenButtons buttons = new GameObject("StartScreen").AddComponent<StartScreenButtons>();
 		buttons.position = 0.3f;
 		buttons.height = 0.12f;
@@ -382,16 +382,16 @@ public static class Scenes {
 	}
 
 	static void credits() {
-		common();
+		common().stopTime = false;
 		new GameObject("Credits").AddComponent<CreditsScreenDialog>();
-		GameObject outroObject = place("Outro", new Vector3(0, -6, 0));
+		GameObject outroObject = place("Outro", new Vector3(0, -3, 0));
 		OutroText outro = outroObject.AddComponent<OutroText>();
 		outroObject.AddComponent<TextMesh>();
 		outroObject.AddComponent<MeshRenderer>();
 		outro.text = "The last enemy fleet is gone.\\nThe sectors are quiet again, and the planets grow in peace.";
 		outro.textLen = 30;
-		outro.speed = new Vector3(0, 2, 0);
-		outro.alphaAfter = 12;
+		outro.speed = new Vector3(0, 3, 0);
+		outro.alphaAfter = 6;
 		outro.alphaTime = 2;
 	}
 }

@@ -12,8 +12,9 @@ namespace UnityEngine {
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 
+		/// <summary>The real-time clock goes on: in a process that starts the game again it never runs back.</summary>
 		internal static void reset() {
-			deltaTime = time = timeSinceLevelLoad = realtimeSinceStartup = 0;
+			deltaTime = time = timeSinceLevelLoad = 0;
 			timeScale = 1;
 		}
 
