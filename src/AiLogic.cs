@@ -216,9 +216,8 @@ public class AiLogic : MonoBehaviour
 		public Fraction fraction;
 		public float expectedAriveTime;
 		public Atack(AiPlanet source,AiPlanet target, int units, float speed){
-			// sqrMagnitude is used, so the estimated flight time grows with the square of the
-			// distance. Example: distance 10 at speed 5 gives 100/5 = 20 seconds.
-			float distance = (target.position - source.position).sqrMagnitude;
+			// Example: distance 10 at speed 5 gives 10/5 = 2 seconds.
+			float distance = (target.position - source.position).magnitude;
 			float expectedTime = distance / speed;
 			float currentTime = Time.time;
 			float ariveTime = currentTime + expectedTime;

@@ -99,9 +99,6 @@ public class PlayerCardSerializable : PlayerCard {
 		res.currentLevGroup = PlayerPrefs.GetInt ("currentLevGroup", res.currentLevGroup);
 		res.maxLevInGroup = PlayerPrefs.GetInt ("maxLevInGroup", res.maxLevInGroup);
 		
-		// set debug value after all
-		setDebugValue(res);
-		
 		return res;
 	}
 	

@@ -147,7 +147,7 @@ public class PowerUpsForces : MonoBehaviour, NewDialog.DialogListener
         var atackerCard = findPlayerCard(atacker);
         var planetOwnerCard = findPlayerCard(planet.fraction);
         var atackerDisiseLevel = atackerCard.getDisiseTimeLevel() + 1;
-        var planetOwnerProtect = planetOwnerCard.getDisiseTimeLevel();
+        var planetOwnerProtect = planetOwnerCard.getDisiseProtectionLevel();
         var diff = atackerDisiseLevel - planetOwnerProtect;
         if (diff < 0)
         {
@@ -507,7 +507,7 @@ public class PowerUpsForces : MonoBehaviour, NewDialog.DialogListener
             def.bullets = bullets;
             def.refreshUnits();
         }
-        if (!(source is Defender) && !(source is Defender2) && !sourceCart.decreaseShoots(power))
+        if (!(source is Defender) && !(source is Defender2) && !sourceCart.decreaseShoots(-power))
         {
             if (!buletsFinishMessaged && source.getFraction() == Fraction.OWN)
             {

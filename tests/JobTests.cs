@@ -137,6 +137,8 @@ public class JobTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("shipLevel"));
 		Assert.Equal(400, PlayerPrefs.GetFloat("cash"));
 		Assert.True(Game.shows("levels (1):"));
+		Game.battle();
+		Assert.Equal(1, Game.find<PowerUpsForces>().findPlayerCard(Fraction.OWN).getShipLevel());
 	}
 
 	[Fact]

@@ -184,4 +184,53 @@ public class RuleTests {
 		Assert.Equal(1, shop.findItem("shoot power").currentLevel);
 		Assert.Equal("No:50", shop.findItem("bullets").upgradeDesr);
 	}
+
+	[Fact]
+	public void shotsSpendTheSidesShootPointsAndStopWhenTheyRunOut() {
+		Game.start(card: new PlayerCardSerializable { shootPoints = 2 });
+		Game.open(7);
+		Host.wait(1.5f);
+		PowerUpsForces powers = Game.find<PowerUpsForces>();
+		PlayerCardSerializable card = (PlayerCardSerializable)powers.findPlayerCard(Fraction.OWN);
+		Planet target = Game.planet("EnemyPlanet");
+		powers.fire(Game.planet("OwnPlanet"), target);
+		Assert.Equal(1, card.shootPoints);
+		powers.fire(Game.planet("OwnPlanet"), target);
+		powers.fire(Game.planet("OwnPlanet"), target);
+		Assert.Equal(0, card.shootPoints);
+		Assert.Equal(18, target.units);
+		Host.click("continue");
+		Host.wait(6);
+		Assert.Contains(Host.screen(), l => l.StartsWith("text \"Have no bulets ...\""));
+	}
+
+	[Fact]
+	public void aSavedCardComesBackWithItsUpgrades() {
+		PlayerPrefs.DeleteAll();
+		PlayerCardSerializable.serialize(new PlayerCardSerializable { shipLevel = 2, canonDistanceLevel = 3, disiseProtectionLevel = 1, shootPoints = 70, cash = 5 });
+		PlayerCardSerializable card = PlayerCardSerializable.deserialize();
+		Assert.Equal(new[] { 2, 3, 1, 70 }, new[] { card.shipLevel, card.canonDistanceLevel, card.disiseProtectionLevel, card.shootPoints });
+		Assert.Equal(5, card.cash);
+	}
+
+	[Fact]
+	public void ownerProtectionShortensTheDisease() {
+		Game.start(card: new PlayerCardSerializable { disiseProtectionLevel = 1 });
+		Game.open(7);
+		PowerUpsForces powers = Game.find<PowerUpsForces>();
+		Assert.Equal(0, powers.getDisiseTime(Game.planet("OwnPlanet"), Fraction.GREEN));
+		Assert.Equal(10, powers.getDisiseTime(Game.planet("EnemyPlanet"), Fraction.OWN));
+	}
+
+	[Fact]
+	public void opponentExpectsAShipAfterItsDistanceOverItsSpeed() {
+		Game.start();
+		Game.open(7);
+		AiLogic ai = Game.find<AiLogic>();
+		GameObject ship = new GameObject("estimated ship");
+		ai.shipLaunched(Game.planet("OwnPlanet").gameObject, Game.planet("EnemyPlanet").gameObject, 5, 5, ship);
+		object atack = ((System.Collections.Hashtable)typeof(AiLogic).GetField("shipAtacks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ai))[ship];
+		float arrival = (float)atack.GetType().GetField("expectedAriveTime").GetValue(atack);
+		Assert.Equal(Time.time + 20 / 5f, arrival, 3);
+	}
 }
