@@ -151,6 +151,15 @@ public class JobTests {
 		Host.click("continue");
 		Host.wait(2);
 		Assert.True(Game.shows("how to attack"));
+		Host.click("how to attack");
+		Host.wait(2);
+		Assert.True(Game.shows("ship units"));
+		Host.click("ship units");
+		Host.wait(2);
+		Assert.True(Game.shows("attacked planet units"));
+		Host.click("attacked planet units");
+		Host.wait(1.5f);
+		Assert.Equal(1, Time.timeScale);
 
 		Game.battle();
 		Assert.Contains(Host.screen(), l => l.StartsWith("text \"20\"") && l.EndsWith(Color.blue.ToString()));
