@@ -49,7 +49,7 @@ public static class Scenes {
 	static NewDialog common() {
 		GameObject cameraObject = place("Main Camera", new Vector3(0, 0, -16));
 		cameraObject.tag = "MainCamera";
-		Camera camera = cameraObject.AddComponent<Camera>();
+		cameraObject.AddComponent<Camera>();
 
 		GameObject loadingObject = new GameObject("Loading");
 		Loading loading = loadingObject.AddComponent<Loading>();
