@@ -87,6 +87,9 @@ public class BattleEndTests {
 		Host.wait(2);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(0, PlayerPrefs.GetInt("levelFinished", -1));
+		AudioListener.pause = false;
+		Game.battle();
+		Assert.True(AudioListener.pause);
 	}
 
 	[Fact]
