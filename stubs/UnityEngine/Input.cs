@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public enum KeyCode {
-		None, Escape, Return, Space
+		None, Escape
 	}
 
 	public static class Input {
@@ -42,13 +42,10 @@ namespace UnityEngine {
 
 	public class GUIStyleState {
 		public Texture2D background;
-		public Color textColor;
 	}
 
 	public class GUIStyle {
 		public int fontSize;
-		public Font font;
-		public bool wordWrap;
 		public TextAnchor alignment;
 		public RectOffset padding = new RectOffset();
 		public GUIStyleState normal = new GUIStyleState();

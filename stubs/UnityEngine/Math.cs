@@ -11,10 +11,6 @@ namespace UnityEngine {
 			this.y = y;
 		}
 
-		public static Vector2 zero {
-			get { return new Vector2(0, 0); }
-		}
-
 		public static Vector2 operator +(Vector2 a, Vector2 b) {
 			return new Vector2(a.x + b.x, a.y + b.y);
 		}
@@ -47,17 +43,11 @@ namespace UnityEngine {
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0) {
-		}
-
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 
 		public float sqrMagnitude {
 			get { return x * x + y * y + z * z; }
@@ -278,7 +268,6 @@ namespace UnityEngine {
 
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-		public static Color red { get { return new Color(1, 0, 0); } }
 		public static Color green { get { return new Color(0, 1, 0); } }
 		public static Color blue { get { return new Color(0, 0, 1); } }
 		public static Color magenta { get { return new Color(1, 0, 1); } }

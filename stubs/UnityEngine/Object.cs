@@ -12,10 +12,6 @@ namespace UnityEngine {
 		string objectName = "";
 		internal bool destroyedFlag;
 
-		public int GetInstanceID() {
-			return instanceId;
-		}
-
 		/// <summary>The instance id, as Unity's: hash tables of objects then list them the same way on every run.</summary>
 		public override int GetHashCode() {
 			return instanceId;

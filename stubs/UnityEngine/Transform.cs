@@ -29,10 +29,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public int childCount {
-			get { return children.Count; }
-		}
-
 		public Vector3 position {
 			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
 			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
