@@ -29,10 +29,11 @@ public class Defender2 : Planet {
 	}
 
 	public override void shipComes(GameObject ship, Fraction fraction, int unitsNumber) {
+		Fraction before = this.fraction;
 		base.shipComes(ship, fraction, unitsNumber);
 		// Capture by another fraction empties the bullets, while same-fraction arrivals may
 		// trigger a reload.
-		if(fraction != this.fraction) {
+		if(this.fraction != before) {
 			bullets = 0;
 		} else {
 			refreshUnits();

@@ -227,8 +227,9 @@ public class Leech : Planet, ShootingController.AddingCannonableLinstener {
 	}
 	
 	public override void shipComes(GameObject ship, Fraction fraction, int unitsNumber) {
+		Fraction before = this.fraction;
 		base.shipComes(ship, fraction, unitsNumber);
-		if(fraction != this.fraction) {
+		if(this.fraction != before) {
 			// Capture by another fraction hides every beam.
 			foreach(System.Collections.DictionaryEntry pair in linesToCannonables) {
 				LineRenderer lr = (LineRenderer) pair.Key;

@@ -127,7 +127,7 @@ public class Loading : MonoBehaviour {
 		animate(1);
 			// The one second covers the slide-in before the scene switch starts.
 			startLoadingAfter = Time.time+1;
-		if(sn>2 && sn<50 && !isRestart)
+		if(sn>=2 && sn<50 && !isRestart)
 		{
 			// Level scenes reached fresh, not by restart, keep the story art up three more seconds
 			// so it can be read.

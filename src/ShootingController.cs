@@ -135,8 +135,8 @@ public class ShootingController : MonoBehaviour
     }
 
     /// <summary>
-    /// Self-rescheduling task: after each run it queues itself again one interval later, so it
-    /// keeps firing until removed.
+    /// Self-rescheduling task: after each run it queues itself again one interval later, while it
+    /// is still the task registered for its source, so it keeps firing until removed or replaced.
     /// </summary>
     private class ShootTask : Runnable
     {
@@ -150,7 +150,10 @@ public class ShootingController : MonoBehaviour
             sc.fireShoot(source, this);
             // Re-adding is allowed because TimeTaskList dropped this task's entry just before
             // calling run.
-            sc.tasks.addTask(this, interval + Time.time);
+            if (sc.cannonableToShootTask[source] == this)
+            {
+                sc.tasks.addTask(this, interval + Time.time);
+            }
         }
     }
 

@@ -50,6 +50,11 @@ public static class Game {
 		return GameObject.Find(name).GetComponent<Planet>();
 	}
 
+	/// <summary>A bare ship made by hand, to arrive at a planet or stand as a target.</summary>
+	public static folowObject newShip() {
+		return new GameObject("test ship").AddComponent<folowObject>();
+	}
+
 	public static List<folowObject> ships() {
 		return Object.FindObjectsOfType(typeof(folowObject)).Cast<folowObject>().ToList();
 	}

@@ -93,7 +93,10 @@ public class JobTests {
 		Host.wait(0.7f);
 		Assert.True(Game.shows("Level 1"));
 		Assert.Contains(Engine.drawn, d => d.text != null && d.text.StartsWith("Sector 1, mission 1") && d.text.Contains("\n"));
-		Host.wait(0.5f);
+		Host.wait(2.8f);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.True(Game.shows("Level 1"));
+		Host.wait(0.7f);
 		Assert.Equal(2, Application.loadedLevel);
 
 		Game.start(card: new PlayerCardSerializable { maxLevInGroup = 2 });

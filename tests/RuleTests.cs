@@ -58,25 +58,21 @@ public class RuleTests {
 		Assert.DoesNotContain(true, content.levels);
 	}
 
-	static folowObject ship() {
-		return new GameObject("test ship").AddComponent<folowObject>();
-	}
-
 	[Fact]
 	public void arrivingShipsReinforceCaptureWithTheSurplusOrLeaveATieToTheOwner() {
 		Game.start();
 		Game.open(7);
 		Host.wait(1.5f);
 		Planet neutral = Game.planet("Neutral1");
-		neutral.shipComes(ship().gameObject, Fraction.OWN, 10);
+		neutral.shipComes(Game.newShip().gameObject, Fraction.OWN, 10);
 		Assert.Equal(Fraction.NEUTRAL, neutral.fraction);
 		Assert.Equal(0, neutral.units);
-		neutral.shipComes(ship().gameObject, Fraction.OWN, 15);
+		neutral.shipComes(Game.newShip().gameObject, Fraction.OWN, 15);
 		Assert.Equal(Fraction.OWN, neutral.fraction);
 		Assert.Equal(15, neutral.units);
-		neutral.shipComes(ship().gameObject, Fraction.OWN, 5);
+		neutral.shipComes(Game.newShip().gameObject, Fraction.OWN, 5);
 		Assert.Equal(20, neutral.units);
-		neutral.shipComes(ship().gameObject, Fraction.GREEN, 8);
+		neutral.shipComes(Game.newShip().gameObject, Fraction.GREEN, 8);
 		Assert.Equal(Fraction.OWN, neutral.fraction);
 		Assert.Equal(12, neutral.units);
 	}
@@ -110,8 +106,8 @@ public class RuleTests {
 		Assert.Equal(0, powers.getBigCannonShipShootCost(Fraction.GREEN));
 		Assert.Equal(2, powers.getBigCannonShipShootCost(Fraction.OWN));
 		Assert.False(powers.atackAllowed(defender, own));
-		Assert.False(powers.atackAllowed(enemy, ship()));
-		Assert.True(powers.atackAllowed(defender, ship()));
+		Assert.False(powers.atackAllowed(enemy, Game.newShip()));
+		Assert.True(powers.atackAllowed(defender, Game.newShip()));
 	}
 
 	[Fact]

@@ -74,6 +74,51 @@ public class SpecialPlanetTests {
 	}
 
 	[Fact]
+	public void defender2ThatReloadsAsItFiresStillFiresOneShotAtATime() {
+		Game.start();
+		Game.battle();
+		Defender2 defender = (Defender2)Game.planet("EnemyDefender2");
+		Host.drag("OwnPlanet", "EnemyPlanet");
+		Host.wait(1);
+		Host.drag("OwnPlanet", "EnemyPlanet");
+		Host.wait(1);
+		Host.drag("OwnPlanet", "EnemyPlanet");
+		int shots = 0;
+		int last = defender.bullets;
+		for (int i = 0; i < 90; i++) {
+			Engine.frame();
+			if (defender.bullets < last) {
+				Assert.Equal(last - 3, defender.bullets);
+				shots++;
+			}
+			last = defender.bullets;
+		}
+		Assert.True(shots >= 2);
+	}
+
+	[Fact]
+	public void onlyACaptureEmptiesADefender2AndCutsTheLeechBeams() {
+		Game.start();
+		Game.battle();
+		Defender2 defender = (Defender2)Game.planet("EnemyDefender2");
+		defender.shipComes(Game.newShip().gameObject, Fraction.OWN, 5);
+		Assert.Equal(Fraction.GREEN, defender.fraction);
+		Assert.Equal(15, defender.bullets);
+		defender.shipComes(Game.newShip().gameObject, Fraction.OWN, 12);
+		Assert.Equal(Fraction.OWN, defender.fraction);
+		Assert.Equal(0, defender.bullets);
+
+		Leech leech = (Leech)Game.planet("EnemyLeech");
+		Host.drag("OwnPlanet", "Neutral2");
+		folowObject ship = ownShip();
+		Host.wait(0.5f);
+		Assert.Equal(9, ship.unitsNumber);
+		leech.shipComes(Game.newShip().gameObject, Fraction.OWN, leech.units + 20);
+		leech.doAction();
+		Assert.Equal(9, ship.unitsNumber);
+	}
+
+	[Fact]
 	public void disShipsInfectThePlanetTheyReachWhichShrinksForTheDiseaseTime() {
 		Game.start();
 		Game.battle();
