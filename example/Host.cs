@@ -118,7 +118,10 @@ public static class Host {
 				continue;
 			}
 			Vector3 at = Camera.main.WorldToScreenPoint(mesh.transform.position);
-			lines.Add("text \"" + oneLine(mesh.text) + "\" at (" + at.x.ToString("F0") + ", " + (Screen.height - at.y).ToString("F0") + ") " + (renderer != null ? renderer.material.color : mesh.color));
+			// The text shader multiplies the material colour by the text mesh colour.
+			Color material = renderer != null ? renderer.material.color : Color.white;
+			Color seen = new Color(material.r * mesh.color.r, material.g * mesh.color.g, material.b * mesh.color.b, material.a * mesh.color.a);
+			lines.Add("text \"" + oneLine(mesh.text) + "\" at (" + at.x.ToString("F0") + ", " + (Screen.height - at.y).ToString("F0") + ") " + seen);
 		}
 		return lines;
 	}

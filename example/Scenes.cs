@@ -175,7 +175,7 @@ public static class Scenes {
 		buttons.fontSizeFactor = 0.003f;
 		buttons.buttonStyle = style(10);
 		buttons.separateLine = texture("line");
-		ExitBtn exit = new GameObject("ShopExit").AddComponent<ExitBtn>();
+		ExitBtn exit = gui.AddComponent<ExitBtn>();
 		exit.dims = new Vector2(0.2f, 0.12f);
 		exit.fontFactor = 0.003f;
 		exit.line = texture("line");
@@ -184,6 +184,7 @@ public static class Scenes {
 		cash.dims = new Vector2(0.4f, 0.12f);
 		cash.cashPos = new Vector2(0.02f, 0);
 		cash.fontFactor = 0.003f;
+		cash.backText = texture("cash background");
 		ItemProps props = new GameObject("ItemProps").AddComponent<ItemProps>();
 		props.beltPos = new Vector2(0, 0.55f);
 		props.beltDims = new Vector2(0.5f, 0.25f);
@@ -191,6 +192,8 @@ public static class Scenes {
 		props.powerNameYpos = -0.1f;
 		props.priceYpos = 0.05f;
 		props.fontFactor = 0.002f;
+		props.beltTexture = texture("item belt");
+		props.iconBackgroundTexture = texture("icon background");
 		props.currentPowerLevels = new[] { texture("level 0"), texture("level 1"), texture("level 2"), texture("level 3"), texture("level 4") };
 		DescriptionWindow description = new GameObject("Description").AddComponent<DescriptionWindow>();
 		description.windowPos = new Vector2(0.55f, 0.15f);
@@ -198,6 +201,7 @@ public static class Scenes {
 		description.textPos = new Vector2(0, 0.1f);
 		description.textSize = new Vector2(0.4f, 0.4f);
 		description.fontFactor = 0.003f;
+		description.windowBackground = texture("description background");
 
 		for (int i = 0; i < 2; i++) {
 			GameObject standObject = place(i == 0 ? "ShipStand" : "ItemStand", new Vector3(i * 6 - 3, 0, 10));

@@ -140,6 +140,11 @@ public class JobTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("shipLevel"));
 		Assert.Equal(400, PlayerPrefs.GetFloat("cash"));
 		Assert.True(Game.shows("levels (1):"));
+		Host.click("shop");
+		Host.wait(2);
+		Host.click("Back");
+		Host.wait(2);
+		Assert.True(Game.shows("levels (1):"));
 		Game.battle();
 		Assert.Equal(1, Game.find<PowerUpsForces>().findPlayerCard(Fraction.OWN).getShipLevel());
 	}
