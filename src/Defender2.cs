@@ -31,12 +31,11 @@ public class Defender2 : Planet {
 	public override void shipComes(GameObject ship, Fraction fraction, int unitsNumber) {
 		Fraction before = this.fraction;
 		base.shipComes(ship, fraction, unitsNumber);
-		// Capture by another fraction empties the bullets, while same-fraction arrivals may
-		// trigger a reload.
+		// Capture by another fraction empties the bullets; either way the label is refreshed and
+		// a reload may follow.
 		if(this.fraction != before) {
 			bullets = 0;
-		} else {
-			refreshUnits();
 		}
+		refreshUnits();
 	}
 }
