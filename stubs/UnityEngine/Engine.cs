@@ -258,11 +258,7 @@ namespace UnityEngine {
 				destroyNow(child.gameObject);
 			}
 			foreach (Component c in go.components.ToList()) {
-				if (c.awoken) {
-					send(c, "OnDestroy");
-				}
-				c.destroyedFlag = true;
-				components.Remove(c);
+				destroyNow(c);
 			}
 			Transform parent = go.transform.parentTransform;
 			if (parent != null) {
