@@ -692,7 +692,7 @@ public class AiLogic : MonoBehaviour
             return null;
         }
         ArrayList ret = new ArrayList();
-        for (int i = 0, j = toRich, k = 0; i <= toRich; )
+        for (int i = 0, j = toRich, k = 0; i < toRich; )
         {
             if (k > maxAtacks)
             {

@@ -68,7 +68,7 @@ public class BigCannon : Planet {
 				}
 
 			}
-			if (potentialTarget is folowObject) {
+			if (potentialTarget is folowObject && potentialTarget.getFraction() != fraction) {
 				folowObject objToShoot = (folowObject)potentialTarget;
 
 				// Fleets already hit by a big cannon are skipped.
@@ -76,8 +76,8 @@ public class BigCannon : Planet {
 					continue;
 				}
 
-				// Otherwise keep the fleet with the most units; with units starting at 0, empty
-				// fleets are never chosen.
+				// Otherwise keep the other sides' fleet with the most units; with units starting at
+				// 0, empty fleets are never chosen.
 				if (targetUnits > units) {
 					target = objToShoot;
 					units = objToShoot.unitsNumber;

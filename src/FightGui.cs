@@ -118,7 +118,7 @@ public class FightGui : MonoBehaviour, NewDialog.DialogListener
 				PlayerPrefs.SetInt("mute", 1);
 				mute = true;
 				AudioListener.pause = true;
-				AudioListener.volume = 1;				
+				AudioListener.volume = 0;				
 			}
 		}
 			

@@ -82,9 +82,8 @@ public class Leech : Planet, ShootingController.AddingCannonableLinstener {
 		
 		System.Collections.ArrayList toRemove = new System.Collections.ArrayList();
 		foreach(LineRenderer lr in linesToAppear) {
-			// Each call advances the timer by Time.fixedDeltaTime, whatever the real frame time
-			// is.
-			float curTime = Time.fixedDeltaTime;
+			// Each call advances the timer by the frame time.
+			float curTime = Time.deltaTime;
 			if(lineAnimationLiveTime.ContainsKey(lr)) {
 				curTime += ((float)lineAnimationLiveTime[lr]);
 			} else {
@@ -109,7 +108,7 @@ public class Leech : Planet, ShootingController.AddingCannonableLinstener {
 		toRemove.Clear();
 		
 		foreach(LineRenderer lr in linesToHide) {
-			float curTime = Time.fixedDeltaTime;
+			float curTime = Time.deltaTime;
 			if(lineAnimationLiveTime.ContainsKey(lr)) {
 				curTime += ((float)lineAnimationLiveTime[lr]);
 			} else {

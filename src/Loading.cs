@@ -186,8 +186,8 @@ public class Loading : MonoBehaviour {
 	
 	/// <summary>
 	/// Breaks are inserted by replacing nothing: a newline is inserted before the last space, so
-	/// that space moves to the start of the next line. A word longer than the limit with no earlier
-	/// space gets a break at lastSpaceIndex from the previous line.
+	/// that space moves to the start of the next line. A line with no space to break at is broken
+	/// inside the word, before the letter past the limit.
 	/// </summary>
 	public static string divideLine(string source, int lettersInLine ) {
 		string result = source;
@@ -205,6 +205,8 @@ public class Loading : MonoBehaviour {
 					lastSpaceIndex = pos;
 				if(lettersPassed > lettersInLine)
 				{
+					if(result[lastSpaceIndex] != ' ')
+						lastSpaceIndex = pos;
 					// Letters after the break point carry over to the new line, e.g. limit 5 and a
 					// space at 3 when pos is 6 leaves 3 counted.
 					lettersPassed = pos-lastSpaceIndex; //calculation of lettersPassed for next line

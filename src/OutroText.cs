@@ -49,9 +49,7 @@ public class OutroText : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Movement uses the fixed timestep rather than the frame time, so the scroll speed per
-        // frame stays the same whatever the frame rate.
-        transform.localPosition += speed*Time.fixedDeltaTime;
+        transform.localPosition += speed*Time.deltaTime;
         float len = transform.localPosition.magnitude;
         if (len > alphaAfter && !blending)
         {

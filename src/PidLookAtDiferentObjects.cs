@@ -40,9 +40,12 @@ public class PidLookAtDiferentObjects : MonoBehaviour {
 	}
 	
 	private void updateLookTarget() {
-		// Random.value can return 1.0, which would give an index equal to Length; an empty
-		// "LookAt" tag list also throws here.
-		int tg = (int) (objectsToLook.Length*Random.value);
+		// Random.value can return 1.0, so the index is kept below Length; with no "LookAt" object
+		// the target stays as it is.
+		if (objectsToLook.Length == 0) {
+			return;
+		}
+		int tg = System.Math.Min((int) (objectsToLook.Length*Random.value), objectsToLook.Length - 1);
 		target = objectsToLook[tg].transform.position;
 	}
 	

@@ -14,7 +14,6 @@ public class PlanetRotating : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Rotation is scaled by fixedDeltaTime while running in Update.
-        transform.Rotate(rotationSpeed * Time.fixedDeltaTime);
+        transform.Rotate(rotationSpeed * Time.deltaTime);
     }
 }

@@ -85,15 +85,15 @@ public class PlayerCardMock : PlayerCard
     }
 
     /// <summary>
-    /// Refuses when more points are required than held; on success the required amount is added to
-    /// shootPoints.
+    /// Refuses when more points are required than held; on success the required amount is taken
+    /// from shootPoints.
     /// </summary>
     public bool decreaseShoots(int required)
     {
         if(required > shootPoints) {
             return false;
         }
-        shootPoints += required;
+        shootPoints -= required;
         return true;
     }
 

@@ -84,7 +84,7 @@ public class PowerSource : Leech
                     minUnitsInCannonableTo = cannonable.getUnits();
                     continue;
                 }
-                else if ((cannonableTo is Defender || cannonableTo is Defender2) && !(cannonable is Defender || cannonable is Defender2))
+                else if ((cannonableTo is Defender2 && !(cannonable is Defender2)) || (cannonableTo is Defender && !(cannonable is Defender)))
                 {
                     continue;
                 }

@@ -184,6 +184,8 @@ public class JobTests {
 		Host.drag("OwnPlanet", "Messages");
 		Assert.Contains("order cancelled", Game.log);
 		Assert.DoesNotContain(Game.ships(), s => s.fraction == Fraction.OWN);
+		// The enemy cannon would shoot the fleet down on its way.
+		Game.planet("EnemyCannon").enabled = false;
 		Host.drag("OwnPlanet", "OwnLanding", "Neutral1");
 		Assert.Equal(10, Game.planet("OwnPlanet").units);
 		Assert.Equal(10, Game.planet("OwnLanding").units);

@@ -94,5 +94,9 @@ public class LoadingTextTests {
 	[Fact]
 	public void divideLineBreaksBeforeTheLastSpace() {
 		Assert.Equal("one two\n three", Loading.divideLine("one two three", 10));
+		// A word longer than a line is broken inside it, and the wrapping ends.
+		string wrapped = null;
+		Assert.True(System.Threading.Tasks.Task.Run(() => wrapped = Loading.divideLine("abcdefghijkl", 5)).Wait(2000));
+		Assert.Equal("abcde\nfghij\nkl", wrapped);
 	}
 }

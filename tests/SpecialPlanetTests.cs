@@ -12,6 +12,9 @@ public class SpecialPlanetTests {
 	public void enemyCannonShootsDownTheStrongestFleet() {
 		Game.start();
 		Game.battle();
+		// A bigger fleet of the cannon's own side is passed over.
+		Game.planet("EnemyPlanet").units = 60;
+		Game.find<ShipLaunchController>().launchShip(GameObject.Find("EnemyPlanet"), GameObject.Find("Neutral2"));
 		Host.drag("OwnPlanet", "EnemyPlanet");
 		folowObject ship = ownShip();
 		Host.wait(1.5f);
@@ -58,6 +61,15 @@ public class SpecialPlanetTests {
 		Assert.Equal(15, Game.planet("EnemyPower").units);
 		Assert.Equal(2 + 5, Game.planet("EnemyCannon").units);
 		Assert.NotNull(GameObject.Find("energy shot(Clone)"));
+
+		// Preferring defenders, the packet goes to the Defender2, not to a Defender with fewer units.
+		Host.wait(1.5f);
+		Host.click("continue");
+		((PowerSource)Game.planet("EnemyPower")).prefferDefenders = true;
+		Game.planet("EnemyDefender").units = 1;
+		Host.wait(1);
+		Assert.Equal(10, Game.planet("EnemyPower").units);
+		Assert.Equal(1, Game.planet("EnemyDefender").units);
 	}
 
 	[Fact]
@@ -78,6 +90,7 @@ public class SpecialPlanetTests {
 		Game.start();
 		Game.battle();
 		Defender2 defender = (Defender2)Game.planet("EnemyDefender2");
+		Game.planet("EnemyCannon").enabled = false;
 		Host.drag("OwnPlanet", "EnemyPlanet");
 		Host.wait(1);
 		Host.drag("OwnPlanet", "EnemyPlanet");
@@ -123,6 +136,7 @@ public class SpecialPlanetTests {
 		Game.start();
 		Game.battle();
 		Planet planet = Game.planet("OwnPlanet");
+		Game.planet("EnemyCannon").enabled = false;
 		Host.drag("OwnDis", "OwnPlanet");
 		Assert.True(ownShip().infected);
 		Host.wait(3);
