@@ -92,11 +92,11 @@ public class LoadingTextTests {
 	}
 
 	[Fact]
-	public void divideLineBreaksBeforeTheLastSpace() {
+	public async System.Threading.Tasks.Task divideLineBreaksBeforeTheLastSpace() {
 		Assert.Equal("one two\n three", Loading.divideLine("one two three", 10));
 		// A word longer than a line is broken inside it, and the wrapping ends.
-		string wrapped = null;
-		Assert.True(System.Threading.Tasks.Task.Run(() => wrapped = Loading.divideLine("abcdefghijkl", 5)).Wait(2000));
-		Assert.Equal("abcde\nfghij\nkl", wrapped);
+		var wrapping = System.Threading.Tasks.Task.Run(() => Loading.divideLine("abcdefghijkl", 5));
+		Assert.Same(wrapping, await System.Threading.Tasks.Task.WhenAny(wrapping, System.Threading.Tasks.Task.Delay(2000)));
+		Assert.Equal("abcde\nfghij\nkl", await wrapping);
 	}
 }
