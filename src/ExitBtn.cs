@@ -79,9 +79,9 @@ public class ExitBtn : MonoBehaviour
 			this.controller.onExit();
 		}
 		GUI.DrawTexture(new Rect(this.pos.x, this.posY, 2f, this.dims.y), this.line);
-		float num = this.pos.x + this.dims.x;
+		float headerX = this.pos.x + this.dims.x;
 		// Header fills from the button's right edge to the screen edge.
-		GUI.DrawTexture(new Rect(num, this.posY, (float)Screen.width - num, this.dims.y), this.headerText);
-		GUI.DrawTexture(new Rect(num, this.posY, 2f, this.dims.y), this.line);
+		GUI.DrawTexture(new Rect(headerX, this.posY, (float)Screen.width - headerX, this.dims.y), this.headerText);
+		GUI.DrawTexture(new Rect(headerX, this.posY, 2f, this.dims.y), this.line);
 	}
 }

@@ -160,17 +160,17 @@ public class ItemProps : MonoBehaviour, SinMoveAnimator.AnimatorListener
 		{
 			GUI.DrawTexture(new Rect(this.beltPos.x + this.iconLeftMargin + this.iconBackgroundDims.y / 2f - this.iconSize / 2f, this.beltPos.y + this.beltDims.y / 2f - this.iconSize / 2f, this.iconSize, this.iconSize), this.currentIcon);
 		}
-		float num = this.beltPos.x + this.descrLeftMargins;
-		float num2 = this.beltPos.y + this.beltDims.y / 2f;
-		GUI.Label(new Rect(num, num2 + this.powerNameYpos, this.beltDims.x, this.beltDims.y), this.powerNameText, this.propNameStyle);
+		float textX = this.beltPos.x + this.descrLeftMargins;
+		float beltMiddleY = this.beltPos.y + this.beltDims.y / 2f;
+		GUI.Label(new Rect(textX, beltMiddleY + this.powerNameYpos, this.beltDims.x, this.beltDims.y), this.powerNameText, this.propNameStyle);
 		if (this.upgradable || this.forceIcon)
 		{
-			GUI.Label(new Rect(num, num2 + this.powerDetailYpos, this.beltDims.x, this.beltDims.y), this.powerDetailText, this.propDetailsStyle);
+			GUI.Label(new Rect(textX, beltMiddleY + this.powerDetailYpos, this.beltDims.x, this.beltDims.y), this.powerDetailText, this.propDetailsStyle);
 		}
 		// Price is hidden from level 4, treated here as the top level.
 		if (this.currentPower < 4)
 		{
-			GUI.Label(new Rect(num, num2 + this.priceYpos, this.beltDims.x, this.beltDims.y), this.currentPrice, this.propDetailsStyle);
+			GUI.Label(new Rect(textX, beltMiddleY + this.priceYpos, this.beltDims.x, this.beltDims.y), this.currentPrice, this.propDetailsStyle);
 		}
 		if (this.upgradable)
 		{

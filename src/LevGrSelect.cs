@@ -70,27 +70,27 @@ public class LevGrSelect : MonoBehaviour
 
 	private void OnGUI()
 	{
-		float num = this.pos.x - this.dims.x * 1.2f * this.anim.getValue();
-		GUI.DrawTexture(new Rect(num, this.pos.y, this.dims.x, this.dims.y), this.backTexture);
-		GUI.Label(new Rect(num, this.textPos, this.dims.x, this.dims.y), "level group:", this.levGtTextStyle);
+		float beltX = this.pos.x - this.dims.x * 1.2f * this.anim.getValue();
+		GUI.DrawTexture(new Rect(beltX, this.pos.y, this.dims.x, this.dims.y), this.backTexture);
+		GUI.Label(new Rect(beltX, this.textPos, this.dims.x, this.dims.y), "level group:", this.levGtTextStyle);
 		// Starting x leaves room for two boxes and margins left of centre, which suits a row of
 		// about four boxes.
-		float num2 = num + this.dims.x / 2f - this.boxmargin * 1.2f - this.boxDim * 2f;
+		float boxX = beltX + this.dims.x / 2f - this.boxmargin * 1.2f - this.boxDim * 2f;
 		float y = this.pos.y + this.dims.y / 2f - this.boxDim / 2f;
-		float num3 = this.pos.y + this.dims.y / 2f - this.lockDim / 2f;
+		float lockY = this.pos.y + this.dims.y / 2f - this.lockDim / 2f;
 		for (int i = 0; i < this.boxes.Length; i++)
 		{
-			if (GUI.Button(new Rect(num2, y, this.boxDim, this.boxDim), this.boxes[i], this.levGtTextStyle))
+			if (GUI.Button(new Rect(boxX, y, this.boxDim, this.boxDim), this.boxes[i], this.levGtTextStyle))
 			{
 				this.onLevelGroupSelect(i);
 			}
 			// lockedLevels needs at least as many entries as boxes, or this throws.
 			if (this.lockedLevels[i])
 			{
-				float num4 = num2 + this.boxDim / 2f - this.lockDim / 2f;
-				GUI.DrawTexture(new Rect(num4, num3, this.lockDim, this.lockDim), this.lockTexture);
+				float lockX = boxX + this.boxDim / 2f - this.lockDim / 2f;
+				GUI.DrawTexture(new Rect(lockX, lockY, this.lockDim, this.lockDim), this.lockTexture);
 			}
-			num2 += this.boxmargin + this.boxDim;
+			boxX += this.boxmargin + this.boxDim;
 		}
 	}
 

@@ -90,43 +90,43 @@ public class LevSelContent : MonoBehaviour
 	{
 		// Slides down by up to a full screen height as the animator advances.
 		this.yStartPos = this.orgYpos + (float)Screen.height * this.anim.getValue();
-		int num = this.levelsInRow / 2;
-		float width;
+		int halfRow = this.levelsInRow / 2;
+		float rowStartX;
 		if (this.levelsInRow % 2 == 0)
 		{
 			// Centres the row: for 4 per row, two button-plus-margin widths sit left of the
 			// midpoint; odd counts shift by another half button.
-			width = (float)(Screen.width / 2) - (float)num * (this.buttonSize + this.buttonMarginSize);
+			rowStartX = (float)(Screen.width / 2) - (float)halfRow * (this.buttonSize + this.buttonMarginSize);
 		}
 		else
 		{
-			width = (float)(Screen.width / 2) - (float)num * (this.buttonSize + this.buttonMarginSize) - this.buttonMarginSize / 2f - this.buttonSize / 2f;
+			rowStartX = (float)(Screen.width / 2) - (float)halfRow * (this.buttonSize + this.buttonMarginSize) - this.buttonMarginSize / 2f - this.buttonSize / 2f;
 		}
 		GUI.Label(new Rect(0f, this.yStartPos - this.levelsYpos, (float)Screen.width, this.buttonSize), "levels (" + (this.curLevGrp + 1) + "):", this.levelsTextStyle);
 		// Extra rows below the first; a full last row is not counted twice, e.g. 12 levels at 4
 		// per row gives 2.
-		int num2 = this.levels.Length / this.levelsInRow;
-		if (num2 > 0 && this.levels.Length % this.levelsInRow == 0)
+		int extraRows = this.levels.Length / this.levelsInRow;
+		if (extraRows > 0 && this.levels.Length % this.levelsInRow == 0)
 		{
-			num2--;
+			extraRows--;
 		}
-		float height = this.buttonSize + (float)num2 * (this.buttonSize + this.buttonMarginSize) + this.buttonMarginSize;
+		float height = this.buttonSize + (float)extraRows * (this.buttonSize + this.buttonMarginSize) + this.buttonMarginSize;
 		GUI.DrawTexture(new Rect(0f, this.yStartPos, (float)Screen.width, height), this.backTexture);
 		for (int i = 0; i < this.levels.Length; i++)
 		{
-			int num3 = i / this.levelsInRow;
-			int num4 = i % this.levelsInRow;
-			float num5 = this.yStartPos + this.buttonMarginSize / 2f + (float)num3 * (this.buttonSize + this.buttonMarginSize);
-			float num6 = width + this.buttonMarginSize / 2f + (float)num4 * (this.buttonSize + this.buttonMarginSize);
-			if (GUI.Button(new Rect(num6, num5, this.buttonSize, this.buttonSize), (i + 1).ToString(), this.levSelButtonStyle))
+			int row = i / this.levelsInRow;
+			int column = i % this.levelsInRow;
+			float buttonY = this.yStartPos + this.buttonMarginSize / 2f + (float)row * (this.buttonSize + this.buttonMarginSize);
+			float buttonX = rowStartX + this.buttonMarginSize / 2f + (float)column * (this.buttonSize + this.buttonMarginSize);
+			if (GUI.Button(new Rect(buttonX, buttonY, this.buttonSize, this.buttonSize), (i + 1).ToString(), this.levSelButtonStyle))
 			{
 				this.onLevelSelect(i);
 			}
 			if (!this.levels[i])
 			{
-				num6 += this.buttonSize / 2f - this.lockSize / 2f;
-				num5 += this.buttonSize / 2f - this.lockSize / 2f;
-				GUI.DrawTexture(new Rect(num6, num5, this.lockSize, this.lockSize), this.lockTexture);
+				buttonX += this.buttonSize / 2f - this.lockSize / 2f;
+				buttonY += this.buttonSize / 2f - this.lockSize / 2f;
+				GUI.DrawTexture(new Rect(buttonX, buttonY, this.lockSize, this.lockSize), this.lockTexture);
 			}
 		}
 	}

@@ -210,18 +210,17 @@ public class LevSelectController : License.LicenseListener, NewDialog.DialogList
 		{
 			return;
 		}
-		int num = 0;
+		int levelIndex = 0;
 		// Level index across all groups, built from stored group sizes; scene index is 2 plus
 		// this.
 		for (int i = 0; i < this.levelGroupChoosen; i++)
 		{
-			int @int = PlayerPrefs.GetInt("levelInGroup" + i);
-			num += @int;
+			levelIndex += PlayerPrefs.GetInt("levelInGroup" + i);
 		}
-		num += levelNb;
+		levelIndex += levelNb;
 		PlayerPrefs.SetInt("levelGroupChoosen", this.levelGroupChoosen);
 		PlayerPrefs.SetInt("levelChoosen", levelNb);
-		this.loading.startLoading(2 + num, false);
+		this.loading.startLoading(2 + levelIndex, false);
 	}
 
 	public void onBack()

@@ -81,7 +81,7 @@ public class StartScreenButtons : MonoBehaviour, License.LicenseListener, NewDia
 			loading.startLoading( 50, false );
 		}
 		
-		int num = 2;
+		int exitRow = 2;
 		
 		// The online licence check runs at most once per instance, because the flag is set before
 		// the call.
@@ -92,7 +92,7 @@ public class StartScreenButtons : MonoBehaviour, License.LicenseListener, NewDia
 		
 		// Exit fires on the button or on a debounced back key, but not while another active dialog
 		// is showing.
-		if ( GUI.Button( new Rect( movement, position + num * height + num * margis, Screen.width, height ), "exit" , buttonsStyle ) || androidBackPressed( this.gameObject, dialog ) ) {
+		if ( GUI.Button( new Rect( movement, position + exitRow * height + exitRow * margis, Screen.width, height ), "exit" , buttonsStyle ) || androidBackPressed( this.gameObject, dialog ) ) {
 			Application.Quit();
 		}
 		GUI.Label( new Rect( 0, 0, 100, 100 ), "v:1.07", ver );
