@@ -961,7 +961,7 @@ public class AiLogic : MonoBehaviour
 		int own = 0;
 		foreach (System.Collections.DictionaryEntry entry in planetsByFraction){
 			
-			Fraction f = (Fraction)((int) entry.Key);
+			Fraction f = (Fraction) entry.Key;
 			if(f == fraction){
 				own = (int)entry.Value;
 				break;
@@ -971,7 +971,7 @@ public class AiLogic : MonoBehaviour
 		int max = 0;
 		int min = 10000;
 		foreach (System.Collections.DictionaryEntry entry in planetsByFraction){	
-			Fraction f = (Fraction)((int) entry.Key);
+			Fraction f = (Fraction) entry.Key;
 			if(f == fraction){
 				continue;
 			}

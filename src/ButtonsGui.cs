@@ -80,7 +80,7 @@ public class ButtonsGui : MonoBehaviour {
 	void OnGUI() {
 		// The bar slides down by up to 1.2 times its height, which takes it fully below the screen
 		// bottom.
-		boxYpos = (float)(yPosOrg + anim.getValue()* height*1.2f);
+		boxYpos = yPosOrg + anim.getValue()* height*1.2f;
 		
 		if (GUI.Button(new Rect(0, boxYpos, buttonWidth, height), leftContent, buttonStyle)) {
 			if (listener != null) {

@@ -22,8 +22,8 @@ public class CameraFollowCursor : MonoBehaviour {
 	/// </summary>
 	public Vector3 getMousePos() {
 		Vector3 mousePos = Input.mousePosition;
-		float returnX = ((float) mousePos.x * 2 / Screen.width) - 1f;
-		float returnY = (float) mousePos.y * 2/ Screen.height - 1f;
+		float returnX = (mousePos.x * 2 / Screen.width) - 1f;
+		float returnY = mousePos.y * 2/ Screen.height - 1f;
 		returnX = -returnX;
 		returnY = -returnY;
 		Vector3 returnPos = new Vector3(returnX, returnY, 0);

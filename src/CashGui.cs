@@ -62,7 +62,7 @@ public class CashGui : MonoBehaviour {
 	void OnGUI() {
 		// The panel slides upward by up to 1.2 times its height, which takes it fully off the top
 		// of the screen.
-		float yPos = (float)(0 - anim.getValue()*1.2f*dims.y);
+		float yPos = 0 - anim.getValue()*1.2f*dims.y;
 		/* back texture */
 		GUI.DrawTexture(new Rect (0, yPos, dims.x, dims.y), backText);
 		GUI.Label(new Rect (cashPos.x, yPos+cashPos.y, dims.x, dims.y), "Cash: "+currentCash, cashStyle);

@@ -38,7 +38,7 @@ public class DescriptionWindow : MonoBehaviour, SinMoveAnimator.AnimatorListener
 
 	private Vector2 calcScale(Vector2 v)
 	{
-		return new Vector2(v.x * (float)Screen.width, v.y * (float)Screen.height);
+		return new Vector2(v.x * Screen.width, v.y * Screen.height);
 	}
 
 	private void Start()
@@ -50,12 +50,10 @@ public class DescriptionWindow : MonoBehaviour, SinMoveAnimator.AnimatorListener
 		this.textSize = this.calcScale(this.textSize);
 		this.textPos = this.calcScale(this.textPos);
 		this.headPos = this.calcScale(this.headPos);
-		this.headStyle.fontSize = (int)((float)this.headStyle.fontSize * this.fontFactor * (float)Screen.height);
+		this.headStyle.fontSize = (int)(this.headStyle.fontSize * this.fontFactor * Screen.height);
 		// Font size is also a fraction of screen height times fontFactor, e.g. 20 * 1080 * 0.001
 		// gives 21 pixels.
-		float scaledSize = (float)(this.descrStyle.fontSize * Screen.height);
-		scaledSize *= this.fontFactor;
-		this.descrStyle.fontSize = (int)scaledSize;
+		this.descrStyle.fontSize = (int)(this.descrStyle.fontSize * Screen.height * this.fontFactor);
 		// Kept as the rest position, since OnGUI overwrites windowPos every frame.
 		this.windowPosOrg = this.windowPos;
 	}

@@ -22,7 +22,7 @@ public class ExitBtn : MonoBehaviour
 
 	private Vector2 unnormalizeVect(Vector2 v)
 	{
-		return new Vector2((float)Screen.width * v.x, (float)Screen.height * v.y);
+		return new Vector2(Screen.width * v.x, Screen.height * v.y);
 	}
 
 	private void Start()
@@ -30,9 +30,9 @@ public class ExitBtn : MonoBehaviour
 		this.pos = this.unnormalizeVect(this.pos);
 		this.dims = this.unnormalizeVect(this.dims);
 		// Padding and font size scale with screen height the same way as the position fractions.
-		this.style.padding.top = (int)((float)this.style.padding.top * this.fontFactor * (float)Screen.height);
-		this.style.padding.bottom = (int)((float)this.style.padding.bottom * this.fontFactor * (float)Screen.height);
-		this.style.fontSize = (int)((float)this.style.fontSize * this.fontFactor * (float)Screen.height);
+		this.style.padding.top = (int)(this.style.padding.top * this.fontFactor * Screen.height);
+		this.style.padding.bottom = (int)(this.style.padding.bottom * this.fontFactor * Screen.height);
+		this.style.fontSize = (int)(this.style.fontSize * this.fontFactor * Screen.height);
 		this.content = new GUIContent("Back", this.backBtnTexture);
 	}
 
@@ -43,7 +43,7 @@ public class ExitBtn : MonoBehaviour
 		if (this.waiting && Time.time > this.waitingTime)
 		{
 			this.waiting = false;
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -81,7 +81,7 @@ public class ExitBtn : MonoBehaviour
 		GUI.DrawTexture(new Rect(this.pos.x, this.posY, 2f, this.dims.y), this.line);
 		float headerX = this.pos.x + this.dims.x;
 		// Header fills from the button's right edge to the screen edge.
-		GUI.DrawTexture(new Rect(headerX, this.posY, (float)Screen.width - headerX, this.dims.y), this.headerText);
+		GUI.DrawTexture(new Rect(headerX, this.posY, Screen.width - headerX, this.dims.y), this.headerText);
 		GUI.DrawTexture(new Rect(headerX, this.posY, 2f, this.dims.y), this.line);
 	}
 }

@@ -84,7 +84,7 @@ public class ItemProps : MonoBehaviour, SinMoveAnimator.AnimatorListener
 
 	private Vector2 relativeSize(Vector2 source)
 	{
-		return new Vector2((float)Screen.width * source.x, (float)Screen.height * source.y);
+		return new Vector2(Screen.width * source.x, Screen.height * source.y);
 	}
 
 	private void Start()
@@ -93,18 +93,18 @@ public class ItemProps : MonoBehaviour, SinMoveAnimator.AnimatorListener
 		this.beltDims = this.relativeSize(this.beltDims);
 		this.iconBackgroundDims = this.relativeSize(this.iconBackgroundDims);
 		// Horizontal margins scale with width, sizes and vertical offsets with height.
-		this.iconLeftMargin = (float)Screen.width * this.iconLeftMargin;
-		this.descrLeftMargins = (float)Screen.width * this.descrLeftMargins;
-		this.icoBckSize = (float)Screen.height * this.icoBckSize;
-		this.iconSize = (float)Screen.height * this.iconSize;
-		this.powerNameYpos = (float)Screen.height * this.powerNameYpos;
-		this.powerDetailYpos = (float)Screen.height * this.powerDetailYpos;
-		this.priceYpos = (float)Screen.height * this.priceYpos;
+		this.iconLeftMargin = Screen.width * this.iconLeftMargin;
+		this.descrLeftMargins = Screen.width * this.descrLeftMargins;
+		this.icoBckSize = Screen.height * this.icoBckSize;
+		this.iconSize = Screen.height * this.iconSize;
+		this.powerNameYpos = Screen.height * this.powerNameYpos;
+		this.powerDetailYpos = Screen.height * this.powerDetailYpos;
+		this.priceYpos = Screen.height * this.priceYpos;
 		this.upgradePos = this.relativeSize(this.upgradePos);
 		this.upgradeDim = this.relativeSize(this.upgradeDim);
 		// Unlike the other panels, these fonts scale with screen width.
-		this.propNameStyle.fontSize = (int)((float)Screen.width * this.fontFactor * (float)this.propNameStyle.fontSize);
-		this.propDetailsStyle.fontSize = (int)((float)Screen.width * this.fontFactor * (float)this.propDetailsStyle.fontSize);
+		this.propNameStyle.fontSize = (int)(Screen.width * this.fontFactor * this.propNameStyle.fontSize);
+		this.propDetailsStyle.fontSize = (int)(Screen.width * this.fontFactor * this.propDetailsStyle.fontSize);
 		this.beltPosOrg = this.beltPos;
 	}
 

@@ -45,17 +45,17 @@ public class LevGrSelect : MonoBehaviour
 		this.pos = this.unNormalize(this.pos);
 		// orgPos is taken after scaling, so it holds pixels.
 		this.orgPos = this.pos;
-		this.lockDim = (float)Screen.height * this.lockDim;
+		this.lockDim = Screen.height * this.lockDim;
 		this.dims = this.unNormalize(this.dims);
-		this.boxDim = (float)Screen.height * this.boxDim;
-		this.boxmargin = (float)Screen.width * this.boxmargin;
-		this.levGtTextStyle.fontSize = (int)((float)Screen.height * this.fontFactor * (float)this.levGtTextStyle.fontSize);
-		this.textPos *= (float)Screen.height;
+		this.boxDim = Screen.height * this.boxDim;
+		this.boxmargin = Screen.width * this.boxmargin;
+		this.levGtTextStyle.fontSize = (int)(Screen.height * this.fontFactor * this.levGtTextStyle.fontSize);
+		this.textPos *= Screen.height;
 	}
 
 	public Vector2 unNormalize(Vector2 v)
 	{
-		return new Vector2((float)Screen.width * v.x, (float)Screen.height * v.y);
+		return new Vector2(Screen.width * v.x, Screen.height * v.y);
 	}
 
 	private void Update()
@@ -64,7 +64,7 @@ public class LevGrSelect : MonoBehaviour
 		if (this.waiting && Time.time > this.waitTime)
 		{
 			this.waiting = false;
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 

@@ -69,7 +69,7 @@ public class LevGrpContext : MonoBehaviour
 		}
 		else
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			// Depends on setupupPlayerCard having run before Start, or pc is null here.
 			int levelGroup = this.pc.currentLevGroup;
 			this.controller.levSelCtrl.levelGroupChoosen = levelGroup;

@@ -44,24 +44,24 @@ public class LevSelContent : MonoBehaviour
 
 	private void Start()
 	{
-		this.buttonSize = (float)Screen.height * this.buttonSize;
-		this.buttonMarginSize = (float)Screen.height * this.buttonMarginSize;
-		this.yStartPos = (float)Screen.height * this.yStartPos;
-		this.lockSize = (float)Screen.height * this.lockSize;
+		this.buttonSize = Screen.height * this.buttonSize;
+		this.buttonMarginSize = Screen.height * this.buttonMarginSize;
+		this.yStartPos = Screen.height * this.yStartPos;
+		this.lockSize = Screen.height * this.lockSize;
 		// fontFactor becomes pixels per font unit, so the style sizes below are multiplied by it
 		// only once.
-		this.fontFactor = (float)Screen.height * this.fontFactor;
-		this.levSelButtonStyle.fontSize = (int)((float)this.levSelButtonStyle.fontSize * this.fontFactor);
-		this.levSelButtonStyle.padding.top = (int)((float)this.levSelButtonStyle.padding.top * this.fontFactor);
-		this.levSelButtonStyle.padding.bottom = (int)((float)this.levSelButtonStyle.padding.bottom * this.fontFactor);
-		this.levelsYpos *= (float)Screen.height;
-		this.levelsTextStyle.fontSize = (int)((float)this.levelsTextStyle.fontSize * this.fontFactor);
+		this.fontFactor = Screen.height * this.fontFactor;
+		this.levSelButtonStyle.fontSize = (int)(this.levSelButtonStyle.fontSize * this.fontFactor);
+		this.levSelButtonStyle.padding.top = (int)(this.levSelButtonStyle.padding.top * this.fontFactor);
+		this.levSelButtonStyle.padding.bottom = (int)(this.levSelButtonStyle.padding.bottom * this.fontFactor);
+		this.levelsYpos *= Screen.height;
+		this.levelsTextStyle.fontSize = (int)(this.levelsTextStyle.fontSize * this.fontFactor);
 		this.orgYpos = this.yStartPos;
 	}
 
 	public Vector2 unNormalize(Vector2 v)
 	{
-		return new Vector2(v.x * (float)Screen.width, v.y * (float)Screen.height);
+		return new Vector2(v.x * Screen.width, v.y * Screen.height);
 	}
 
 	public void animate(float duration)
@@ -89,20 +89,20 @@ public class LevSelContent : MonoBehaviour
 	private void OnGUI()
 	{
 		// Slides down by up to a full screen height as the animator advances.
-		this.yStartPos = this.orgYpos + (float)Screen.height * this.anim.getValue();
+		this.yStartPos = this.orgYpos + Screen.height * this.anim.getValue();
 		int halfRow = this.levelsInRow / 2;
 		float rowStartX;
 		if (this.levelsInRow % 2 == 0)
 		{
 			// Centres the row: for 4 per row, two button-plus-margin widths sit left of the
 			// midpoint; odd counts shift by another half button.
-			rowStartX = (float)(Screen.width / 2) - (float)halfRow * (this.buttonSize + this.buttonMarginSize);
+			rowStartX = Screen.width / 2 - halfRow * (this.buttonSize + this.buttonMarginSize);
 		}
 		else
 		{
-			rowStartX = (float)(Screen.width / 2) - (float)halfRow * (this.buttonSize + this.buttonMarginSize) - this.buttonMarginSize / 2f - this.buttonSize / 2f;
+			rowStartX = Screen.width / 2 - halfRow * (this.buttonSize + this.buttonMarginSize) - this.buttonMarginSize / 2f - this.buttonSize / 2f;
 		}
-		GUI.Label(new Rect(0f, this.yStartPos - this.levelsYpos, (float)Screen.width, this.buttonSize), "levels (" + (this.curLevGrp + 1) + "):", this.levelsTextStyle);
+		GUI.Label(new Rect(0f, this.yStartPos - this.levelsYpos, Screen.width, this.buttonSize), "levels (" + (this.curLevGrp + 1) + "):", this.levelsTextStyle);
 		// Extra rows below the first; a full last row is not counted twice, e.g. 12 levels at 4
 		// per row gives 2.
 		int extraRows = this.levels.Length / this.levelsInRow;
@@ -110,14 +110,14 @@ public class LevSelContent : MonoBehaviour
 		{
 			extraRows--;
 		}
-		float height = this.buttonSize + (float)extraRows * (this.buttonSize + this.buttonMarginSize) + this.buttonMarginSize;
-		GUI.DrawTexture(new Rect(0f, this.yStartPos, (float)Screen.width, height), this.backTexture);
+		float height = this.buttonSize + extraRows * (this.buttonSize + this.buttonMarginSize) + this.buttonMarginSize;
+		GUI.DrawTexture(new Rect(0f, this.yStartPos, Screen.width, height), this.backTexture);
 		for (int i = 0; i < this.levels.Length; i++)
 		{
 			int row = i / this.levelsInRow;
 			int column = i % this.levelsInRow;
-			float buttonY = this.yStartPos + this.buttonMarginSize / 2f + (float)row * (this.buttonSize + this.buttonMarginSize);
-			float buttonX = rowStartX + this.buttonMarginSize / 2f + (float)column * (this.buttonSize + this.buttonMarginSize);
+			float buttonY = this.yStartPos + this.buttonMarginSize / 2f + row * (this.buttonSize + this.buttonMarginSize);
+			float buttonX = rowStartX + this.buttonMarginSize / 2f + column * (this.buttonSize + this.buttonMarginSize);
 			if (GUI.Button(new Rect(buttonX, buttonY, this.buttonSize, this.buttonSize), (i + 1).ToString(), this.levSelButtonStyle))
 			{
 				this.onLevelSelect(i);
@@ -142,7 +142,7 @@ public class LevSelContent : MonoBehaviour
 		if (this.waiting && Time.time > this.waitingTime)
 		{
 			this.waiting = false;
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 }

@@ -60,7 +60,7 @@ public class LevSelContext : MonoBehaviour
 		// Stays active only when returning from a finished level.
 		if (PlayerPrefs.GetInt("levelFinished", -1) < 0)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 

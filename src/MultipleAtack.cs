@@ -13,7 +13,7 @@ public class MultipleAtack : MonoBehaviour, TutorialListener {
 	}
 	
 	private void Awake() {
-		tutoria = (Tutorial) FindObjectOfType( typeof( Tutorial ) );;
+		tutoria = (Tutorial) FindObjectOfType( typeof( Tutorial ) );
 	}
 	
 	private void Update () {
