@@ -251,7 +251,7 @@ public class AiLogic : MonoBehaviour
         {
         	lastPlanTime = Time.time;
             // While planning keeps failing, this factor shrinks every round, so later plans send
-            // fewer ships. findBestAttack2 resets it once an attack is accepted.
+            // fewer ships. findBestAttack resets it once an attack is accepted.
             expectedOpponentDestruction -= decreaseOpponentDestructionPerRound;
             foreach (Fraction fraction in System.Enum.GetValues(typeof(Fraction)))
             {
@@ -263,7 +263,7 @@ public class AiLogic : MonoBehaviour
                 ArrayList bests = null;
                 if (!doNotAtack)
                 {
-                    bests = findBestAttack2(currentFrac);
+                    bests = findBestAttack(currentFrac);
                 }
                 // Fallback chain: attack, then rebalance, then strike defenders, then optionally
                 // support a BigCannon. A side with no plan skips this round.
@@ -900,7 +900,7 @@ public class AiLogic : MonoBehaviour
 		return null;
 	}
 
-	private ArrayList findBestAttack2(Fraction fraction) {
+	private ArrayList findBestAttack(Fraction fraction) {
 		AiPlanet planet = findBestPlanetForAttack(fraction);
 		if(planet == null)
 		{

@@ -36,7 +36,7 @@ public class BattleContext : MonoBehaviour
         GameObject messagesObject = GameObject.Find("Messages");
 	    GameObject dialogObject = GameObject.Find("Dialog");
 		messages = (Messages)messagesObject.GetComponent(typeof(Messages));
-		shipLaunchController.setAiLogc(aiLogic);
+		shipLaunchController.setAiLogic(aiLogic);
 		aiLogic.setShipLaunchController(shipLaunchController);
 		shipLaunchController.setPowerUps(powerUp);
         shipLaunchController.setMessages(messages);

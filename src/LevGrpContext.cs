@@ -21,7 +21,7 @@ public class LevGrpContext : MonoBehaviour
 
 	private LevSelContext levSelCtx;
 
-	public void setupupPlayerCard(PlayerCardSerializable pc)
+	public void setupPlayerCard(PlayerCardSerializable pc)
 	{
 		this.pc = pc;
 		this.controller.playerCard = pc;
@@ -44,10 +44,10 @@ public class LevGrpContext : MonoBehaviour
 		this.controller.loading = (Loading)UnityEngine.Object.FindObjectOfType(typeof(Loading));
 		// Group sizes are written to PlayerPrefs only once; later changes to levelsInGroups do not
 		// replace stored values while "levelInGroup0" exists.
-		this.saveLevelsInGropus();
+		this.saveLevelsInGroups();
 	}
 
-	private void saveLevelsInGropus()
+	private void saveLevelsInGroups()
 	{
 		if (!PlayerPrefs.HasKey("levelInGroup0"))
 		{
@@ -70,7 +70,7 @@ public class LevGrpContext : MonoBehaviour
 		else
 		{
 			gameObject.SetActive(false);
-			// Depends on setupupPlayerCard having run before Start, or pc is null here.
+			// Depends on setupPlayerCard having run before Start, or pc is null here.
 			int levelGroup = this.pc.currentLevGroup;
 			this.controller.levSelCtrl.levelGroupChoosen = levelGroup;
 			this.controller.levSelCtrl.prepareLevelsForGroup(levelGroup, this.controller.levsInGroup[levelGroup], this.pc.maxLevInGroup);

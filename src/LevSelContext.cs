@@ -25,7 +25,7 @@ public class LevSelContext : MonoBehaviour
 	public void setupPlayerCard(PlayerCardSerializable pc)
 	{
 		this.pc = pc;
-		this.levGrpCtx.setupupPlayerCard(pc);
+		this.levGrpCtx.setupPlayerCard(pc);
 		this.levSelCtrl.setActiveLevels(pc);
 	}
 

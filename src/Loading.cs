@@ -24,7 +24,7 @@ public class Loading : MonoBehaviour {
 	public float fontFactor = 0.003f;
 	
 	private float startLoadingAfter = -1;
-	public void analyticsViewChane(int viewId)
+	public void analyticsViewChange(int viewId)
 	{
 		string view;
 		if(viewId==0)
@@ -81,7 +81,7 @@ public class Loading : MonoBehaviour {
 	}
 	
 	void Start () {
-		analyticsViewChane(Application.loadedLevel);
+		analyticsViewChange(Application.loadedLevel);
 		gameObject.SetActive(false);
 		// pos, descrPos, descrSize, posForLevels and fontFactor are authored as screen fractions
 		// and overwritten with pixels here, so Start must run only once per instance.

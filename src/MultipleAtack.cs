@@ -6,14 +6,14 @@ using UnityEngine;
 public class MultipleAtack : MonoBehaviour, TutorialListener {
 	
 	public Texture tutorialScreen;
-	private Tutorial tutoria;
+	private Tutorial tutorial;
 	private bool shown;
 	
 	private void Start () {
 	}
 	
 	private void Awake() {
-		tutoria = (Tutorial) FindObjectOfType( typeof( Tutorial ) );
+		tutorial = (Tutorial) FindObjectOfType( typeof( Tutorial ) );
 	}
 	
 	private void Update () {
@@ -26,7 +26,7 @@ public class MultipleAtack : MonoBehaviour, TutorialListener {
 	public void onPlanetOwned() {
 		if ( !shown ) {
 			shown = true;
-			tutoria.show( tutorialScreen, null );
+			tutorial.show( tutorialScreen, null );
 		}
 	}
 

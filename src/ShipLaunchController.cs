@@ -48,7 +48,7 @@ public class ShipLaunchController : MonoBehaviour, BigCannonShoot.BigCannonListe
         
     }
 
-    public void setAiLogc(AiLogic ai)
+    public void setAiLogic(AiLogic ai)
     {
         aiLogic = ai;
     }
@@ -115,10 +115,10 @@ public class ShipLaunchController : MonoBehaviour, BigCannonShoot.BigCannonListe
         {
             return;
         }
-        var shootShit = powerUps.getAtackCost(sourcePlanet, target);
+        var atackCost = powerUps.getAtackCost(sourcePlanet, target);
         // Units are only taken when the planet can cover the whole cost; only the player's own
         // fraction is told why the launch failed.
-        if (shootShit > sourcePlanet.units)
+        if (atackCost > sourcePlanet.units)
         {
             if (sourcePlanet.fraction == Fraction.OWN)
             {
@@ -126,7 +126,7 @@ public class ShipLaunchController : MonoBehaviour, BigCannonShoot.BigCannonListe
             }
             return;
         }
-        var units = sourcePlanet.takeShipUnits(shootShit);
+        var units = sourcePlanet.takeShipUnits(atackCost);
         // Power-up bonus units are added after the payment, e.g. a 10-unit payment plus a 2-unit
         // bonus launches 12.
         units += powerUps.getShipLaunchExtraUnitsQuantity(sourcePlanet.fraction);

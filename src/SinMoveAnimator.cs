@@ -9,7 +9,7 @@ public class SinMoveAnimator
     public float currentAnimPos = 1f;
     public AnimatorListener listener;
     private Vector3 vector;
-    private float startTme;
+    private float startTime;
     private float finishTime;
     private float duration;
     private bool eventBrodcasted;
@@ -38,8 +38,8 @@ public class SinMoveAnimator
         rotated = vector;
         // The start time is moved back so the motion starts partway in, e.g. a duration of 2 s and
         // startPos 0.5 begin 1 s in.
-        startTme = Time.time - startPos*duration;
-        finishTime = startTme + duration*finishPos;
+        startTime = Time.time - startPos*duration;
+        finishTime = startTime + duration*finishPos;
         this.duration = duration;
         eventBrodcasted = false;
         this.listener = listener;
@@ -65,7 +65,7 @@ public class SinMoveAnimator
             }
             return;
         }
-        var passed = (Time.time - startTme)/duration;
+        var passed = (Time.time - startTime)/duration;
         // passed runs from 0 to 1 and maps to 0 to 180 degrees.
         var angle = 2f*90*passed;
         // "hided" is sent once, as the angle passes 90 degrees, the peak of the value.
