@@ -38,7 +38,7 @@ public class CreditsScreenDialog : MonoBehaviour, NewDialog.DialogListener
     public void onClosed(int id, int button)
     {
         dialog.hide(1);
-        loading.startLoading( 0, false);
+        loading.startLoading( LoadingStates.SIMPLE_MENU, false);
     }
 
     private void Update()

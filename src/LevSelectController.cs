@@ -195,11 +195,11 @@ public class LevSelectController : License.LicenseListener, NewDialog.DialogList
 	{
 		if (isBought)
 		{
-			this.dialog.showDialog(3, "Thank You For Buying", "Thank you very much for buying the game.\nWe wish you a lot of good fun.", false, string.Empty, "Continue", null);
+			this.dialog.showDialog(NewDialog.DialogType.INFO, "Thank You For Buying", "Thank you very much for buying the game.\nWe wish you a lot of good fun.", false, string.Empty, "Continue", null);
 		}
 		else
 		{
-			this.dialog.showDialog(3, "Thank You For Intresting", "Thank you very much for your interest\n in purchasing the game. We hope that the next time you\n decide to buy.", false, string.Empty, "Continue", null);
+			this.dialog.showDialog(NewDialog.DialogType.INFO, "Thank You For Intresting", "Thank you very much for your interest\n in purchasing the game. We hope that the next time you\n decide to buy.", false, string.Empty, "Continue", null);
 		}
 		this.changeLicenseState(isBought);
 	}
